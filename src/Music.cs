@@ -47,6 +47,12 @@ public class Music : SingletonBehaviour<Music>
             _idleMusic.SetPersistant(true);
         }
 
+        // With NoMusic on there may be no tracks, so there are no volumes to reset.
+        if (_music == null)
+        {
+            return;
+        }
+
         _music.VolumeMultiplier = 0f;
         _idleMusic.VolumeMultiplier = 1f;
     }

@@ -14,6 +14,20 @@ public class PickupSpawner : MonoBehaviour
     private GameObject _spwanedObject;
     private float _respawnTimer;
 
+    private void Update()
+    {
+        // The first pickup spawns at once; after one is taken the next waits the respawn time.
+        if (_spwanedObject == null)
+        {
+            _respawnTimer -= Time.deltaTime;
+            if (_respawnTimer <= 0f)
+            {
+                _spwanedObject = Instantiate(_prefab, transform.position, transform.rotation);
+                _respawnTimer = _respawnTime;
+            }
+        }
+    }
+
     private void OnDrawGizmosSelected()
     {
 

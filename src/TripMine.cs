@@ -33,4 +33,24 @@ public class TripMine : MonoBehaviour, IDestroyWhenKilled {
         // The arm countdown begins at the full delay.
         _armTimer = _armDelay;
     }
+
+    private void Update() {
+        if (!_isArmed) {
+            _armTimer -= Time.deltaTime;
+            if (_armTimer <= 0f) {
+                _isArmed = true;
+                _lightRenderer.material = _armedLightMaterial;
+            }
+            return;
+        }
+
+        // Anything on the detonation layers in range and inside the cone round the forward sets
+        // the mine off by killing it, so its IKillable parts explode and it is destroyed.
+        foreach (Collider collider in Physics.OverlapSphere(transform.position, _detonationRange, _detonationLayers)) {
+            if (Vector3.Angle(transform.forward, collider.ClosestPoint(transform.position) - transform.position) <= _detonationConeAngle) {
+                _health.TakeDamage(_health.CurrentHealth);
+                return;
+            }
+        }
+    }
 }

@@ -1,0 +1,88 @@
+// Stand-in for the engine's AudioSource: tracks what it plays against Time.time; it makes no sound.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class AudioSource : Behaviour
+    {
+        [SerializeField] private AudioClip m_audioClip;
+        [SerializeField] private float m_Volume = 1f;
+        [SerializeField] private float m_Pitch = 1f;
+        [SerializeField] private bool m_Loop;
+
+        private bool _playing;
+        // Seconds of the clip played up to _since; pitch changes fold the time so far in.
+        private float _position;
+        private float _since;
+
+        public AudioClip clip
+        {
+            get => m_audioClip;
+            set => m_audioClip = value;
+        }
+
+        public float volume
+        {
+            get => m_Volume;
+            set => m_Volume = Mathf.Clamp01(value);
+        }
+
+        public float pitch
+        {
+            get => m_Pitch;
+            set
+            {
+                _position = Position;
+                _since = Time.time;
+                m_Pitch = Mathf.Clamp(value, -3f, 3f);
+            }
+        }
+
+        public bool loop
+        {
+            get => m_Loop;
+            set => m_Loop = value;
+        }
+
+        public bool isPlaying => _playing && m_audioClip != null && (m_Loop || Position < m_audioClip.length);
+
+        private float Position => _position + (Time.time - _since) * Mathf.Abs(m_Pitch);
+
+        // host-facing: every source now playing on a live object.
+        public static IEnumerable<AudioSource> Playing
+        {
+            get
+            {
+                foreach (AudioSource source in Engine.Live<AudioSource>())
+                {
+                    if (source.isPlaying)
+                    {
+                        yield return source;
+                    }
+                }
+            }
+        }
+
+        public void Play()
+        {
+            // As in the engine, a disabled source does not play.
+            if (!isActiveAndEnabled)
+            {
+                return;
+            }
+            _playing = true;
+            _position = 0f;
+            _since = Time.time;
+        }
+
+        public void Stop()
+        {
+            _playing = false;
+        }
+
+        private void OnDisable()
+        {
+            _playing = false;
+        }
+    }
+}

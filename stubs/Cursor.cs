@@ -1,0 +1,17 @@
+// Stand-in for the engine's Cursor: holds visibility and lock state.
+namespace UnityEngine
+{
+    public enum CursorLockMode
+    {
+        None,
+        Locked,
+        Confined
+    }
+
+    public static class Cursor
+    {
+        public static bool visible = true;
+
+        public static CursorLockMode lockState = CursorLockMode.None;
+    }
+}

@@ -1,0 +1,63 @@
+// Stand-in for the engine's UI Slider: a clamped value whose changes call the onValueChanged listeners.
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    public class Slider : MonoBehaviour
+    {
+        public class SliderEvent : UnityEvent<float>
+        {
+        }
+
+        [SerializeField] private float m_MinValue = 0f;
+        [SerializeField] private float m_MaxValue = 1f;
+        [SerializeField] private float m_Value;
+
+        private SliderEvent m_OnValueChanged = new SliderEvent();
+
+        public SliderEvent onValueChanged
+        {
+            get => m_OnValueChanged;
+            set => m_OnValueChanged = value;
+        }
+
+        // host-facing
+        public float minValue
+        {
+            get => m_MinValue;
+            set
+            {
+                m_MinValue = value;
+                Set(m_Value);
+            }
+        }
+
+        // host-facing
+        public float maxValue
+        {
+            get => m_MaxValue;
+            set
+            {
+                m_MaxValue = value;
+                Set(m_Value);
+            }
+        }
+
+        public float value
+        {
+            get => m_Value;
+            set => Set(value);
+        }
+
+        private void Set(float input)
+        {
+            float newValue = Mathf.Clamp(input, m_MinValue, m_MaxValue);
+            if (m_Value == newValue)
+            {
+                return;
+            }
+            m_Value = newValue;
+            m_OnValueChanged.Invoke(newValue);
+        }
+    }
+}
