@@ -189,7 +189,7 @@ public static class Level
         MakeEnemy("Gunner", new Vector3(3f, 0f, 17f), prefabs, false);
         MakeEnemy("Brute", new Vector3(7f, 0f, 17f), prefabs, true);
 
-        GameObject barrel = Kit.Make("Barrel", null, new Vector3(5f, 0.5f, 18f), LayerProp);
+        GameObject barrel = Kit.Make("Barrel", null, new Vector3(8.5f, 0.5f, 18.5f), LayerProp);
         Kit.Capsule(barrel, Vector3.zero, 0.35f, 1f);
         Kit.Add<Health>(barrel,
             "_maxHealth", 1,

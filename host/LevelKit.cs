@@ -167,7 +167,7 @@ internal static class LevelKit
             "_glock", glockRig);
         Kit.Add<PlayerMelee>(firstPersonRig,
             "_attackRange", 1.5f,
-            "_damage", 1f,
+            "_damage", 2f,
             "_cooldown", 0.6f,
             "_legAnimator", legAnimator,
             "_animationDuration", 0.1f,

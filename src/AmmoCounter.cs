@@ -22,7 +22,7 @@ public class AmmoCounter : MonoBehaviour
         // The pool is refilled every frame to one bullet per round, placed 0.035 apart.
         _bullets.BeginAdding();
         var currentWeapon = PlayerManager.LocalPlayer.Weapon;
-        if (currentWeapon != null)
+        if (currentWeapon != null && currentWeapon.RequiresAmmo)
         {
             for (int i = 0; i < currentWeapon.AmmoStorage.CurrentAmmo; i++)
             {

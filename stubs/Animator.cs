@@ -1,4 +1,5 @@
 // Stand-in for the engine's Animator: keeps the parameters it is given and reports its entry state; no state machine runs.
+using System;
 using System.Collections.Generic;
 using System.Text;
 
@@ -9,9 +10,10 @@ namespace UnityEngine
         // host-facing: the state every layer starts in (and, with no state machine, stays in).
         public string EntryState;
 
-        private readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
-        private readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
-        private readonly HashSet<string> _triggers = new HashSet<string>();
+        // Runtime state, not copied by Instantiate.
+        [NonSerialized] private readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
+        [NonSerialized] private readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
+        [NonSerialized] private readonly HashSet<string> _triggers = new HashSet<string>();
 
         public void SetBool(string name, bool value)
         {

@@ -1,4 +1,5 @@
 // Stand-in for the engine's AudioSource: tracks what it plays against Time.time; it makes no sound.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,10 +11,11 @@ namespace UnityEngine
         [SerializeField] private float m_Pitch = 1f;
         [SerializeField] private bool m_Loop;
 
-        private bool _playing;
-        // Seconds of the clip played up to _since; pitch changes fold the time so far in.
-        private float _position;
-        private float _since;
+        // Runtime state, not copied by Instantiate. _position: seconds of the clip played up to
+        // _since; pitch changes fold the time so far in.
+        [NonSerialized] private bool _playing;
+        [NonSerialized] private float _position;
+        [NonSerialized] private float _since;
 
         public AudioClip clip
         {

@@ -1,4 +1,5 @@
 // Stand-in for the engine's UI Button: an onClick event that a click invokes.
+using System;
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -9,7 +10,8 @@ namespace UnityEngine.UI
         {
         }
 
-        private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+        // Runtime listeners are not copied by Instantiate.
+        [NonSerialized] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
         public ButtonClickedEvent onClick
         {

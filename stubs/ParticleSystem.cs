@@ -1,9 +1,11 @@
 // Stand-in for the engine's ParticleSystem: records whether it was stopped; it emits nothing.
+using System;
+
 namespace UnityEngine
 {
     public class ParticleSystem : Component
     {
-        private bool _stopped;
+        [NonSerialized] private bool _stopped;
 
         // host-facing
         public bool isPlaying => !_stopped;

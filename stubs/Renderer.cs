@@ -1,11 +1,13 @@
 // Stand-in for the engine's Renderer: holds the material it would draw with; it draws nothing.
+using System;
+
 namespace UnityEngine
 {
     public class Renderer : Component
     {
         [SerializeField] private Material m_Material;
 
-        private bool _instanced;
+        [NonSerialized] private bool _instanced;
 
         public Material sharedMaterial
         {

@@ -1,4 +1,5 @@
 // Stand-in for the engine's UI Slider: a clamped value whose changes call the onValueChanged listeners.
+using System;
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -13,7 +14,8 @@ namespace UnityEngine.UI
         [SerializeField] private float m_MaxValue = 1f;
         [SerializeField] private float m_Value;
 
-        private SliderEvent m_OnValueChanged = new SliderEvent();
+        // Runtime listeners are not copied by Instantiate.
+        [NonSerialized] private SliderEvent m_OnValueChanged = new SliderEvent();
 
         public SliderEvent onValueChanged
         {
