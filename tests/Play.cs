@@ -16,6 +16,12 @@ public static class Play
     {
         PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid() + ".json");
         typeof(TutorialManager).GetField("_hasShown", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        // The run totals are static and only the way back to the title clears them: a fresh start has none.
+        foreach (string total in new[] { "_totalGoons", "_totalMaxGoons", "_totalTime" })
+        {
+            FieldInfo field = typeof(GameManager).GetField(total, BindingFlags.Static | BindingFlags.NonPublic);
+            field.SetValue(null, System.Convert.ChangeType(0, field.FieldType));
+        }
         Output = new StringWriter();
         Host.Start(Output);
     }
