@@ -8,13 +8,10 @@ namespace UnityEngine
     {
         [SerializeField] private AudioClip m_audioClip;
         [SerializeField] private float m_Volume = 1f;
-        [SerializeField] private float m_Pitch = 1f;
         [SerializeField] private bool m_Loop;
 
-        // Runtime state, not copied by Instantiate. _position: seconds of the clip played up to
-        // _since; pitch changes fold the time so far in.
+        // Runtime state, not copied by Instantiate: playing from the start of the clip since _since.
         [NonSerialized] private bool _playing;
-        [NonSerialized] private float _position;
         [NonSerialized] private float _since;
 
         public AudioClip clip
@@ -29,17 +26,6 @@ namespace UnityEngine
             set => m_Volume = Mathf.Clamp01(value);
         }
 
-        public float pitch
-        {
-            get => m_Pitch;
-            set
-            {
-                _position = Position;
-                _since = Time.time;
-                m_Pitch = Mathf.Clamp(value, -3f, 3f);
-            }
-        }
-
         public bool loop
         {
             get => m_Loop;
@@ -48,7 +34,7 @@ namespace UnityEngine
 
         public bool isPlaying => _playing && m_audioClip != null && (m_Loop || Position < m_audioClip.length);
 
-        private float Position => _position + (Time.time - _since) * Mathf.Abs(m_Pitch);
+        private float Position => Time.time - _since;
 
         // host-facing: every source now playing on a live object.
         public static IEnumerable<AudioSource> Playing
@@ -73,7 +59,6 @@ namespace UnityEngine
                 return;
             }
             _playing = true;
-            _position = 0f;
             _since = Time.time;
         }
 

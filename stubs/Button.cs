@@ -16,7 +16,6 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick
         {
             get => m_OnClick;
-            set => m_OnClick = value;
         }
 
         // host-facing: a pointer click; as in the engine, a button that is not active and enabled ignores it.

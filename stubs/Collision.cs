@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         internal Collision(Collider other, Vector3 relativeVelocity, Vector3 point, Vector3 normal)
         {
-            collider = other;
             rigidbody = other.attachedRigidbody;
             gameObject = rigidbody != null ? rigidbody.gameObject : other.gameObject;
             this.relativeVelocity = relativeVelocity;
@@ -13,8 +12,6 @@ namespace UnityEngine
         }
 
         public GameObject gameObject { get; }
-
-        public Collider collider { get; }
 
         public Rigidbody rigidbody { get; }
 

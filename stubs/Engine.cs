@@ -47,8 +47,6 @@ namespace UnityEngine
 
         internal static float DeltaTime => _inFixedStep ? TicksPerFixedStep / (float)TicksPerSecond : TicksPerFrame / (float)TicksPerSecond;
 
-        internal static int FrameCount => _frameCount;
-
         internal static int SceneHandle => _sceneHandle;
 
         internal static string SceneName(int handle)
@@ -542,15 +540,6 @@ namespace UnityEngine
                 _coroutines.Add(coroutine);
             }
             return coroutine;
-        }
-
-        internal static void StopCoroutines(MonoBehaviour owner)
-        {
-            foreach (Coroutine coroutine in _coroutines.FindAll(routine => routine._owner == owner))
-            {
-                coroutine._done = true;
-            }
-            _coroutines.RemoveAll(routine => routine._owner == owner);
         }
 
         private static void Advance(Coroutine coroutine)

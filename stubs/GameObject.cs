@@ -16,10 +16,6 @@ namespace UnityEngine
 
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -30,8 +26,6 @@ namespace UnityEngine
         public Transform transform => (Transform)_components[0];
 
         public GameObject gameObject => this;
-
-        public bool activeSelf => _activeSelf;
 
         public bool activeInHierarchy => _activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 

@@ -76,11 +76,6 @@ namespace UnityEngine
             return (T)Engine.Clone(original, position, rotation, parent);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Engine.Clone(original, null, null, parent);
-        }
-
         public static void Destroy(Object obj)
         {
             Engine.Destroy(obj, 0f);

@@ -1,18 +1,10 @@
-// Stand-in for the engine's ParticleSystem: records whether it was stopped; it emits nothing.
-using System;
-
+// Stand-in for the engine's ParticleSystem: it emits nothing, so Stop has nothing to stop.
 namespace UnityEngine
 {
     public class ParticleSystem : Component
     {
-        [NonSerialized] private bool _stopped;
-
-        // host-facing
-        public bool isPlaying => !_stopped;
-
         public void Stop()
         {
-            _stopped = true;
         }
     }
 }

@@ -17,7 +17,7 @@ namespace UnityEngine
 
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
-        public static int defaultSolverIterations { get; set; } = 6;
+        public static int defaultSolverIterations { get; } = 6;
 
         /// <summary>Forgets ignored pairs and current contacts (Engine.Reset, for tests).</summary>
         internal static void ResetState()

@@ -236,25 +236,9 @@ namespace UnityEngine
 
             for (int i = 0; i < 3; i++)
             {
-                float origin = Component(la, i);
-                float direction = Component(d, i);
-                float half = box.Half(i);
-                if (Mathf.Abs(direction) < 1e-12f)
+                if (!Slab(Component(la, i), Component(d, i), box.Half(i), out float t1, out float t2))
                 {
-                    if (origin < -half || origin > half)
-                    {
-                        return false;
-                    }
-                    continue;
-                }
-
-                float t1 = (-half - origin) / direction;
-                float t2 = (half - origin) / direction;
-                if (t1 > t2)
-                {
-                    float swap = t1;
-                    t1 = t2;
-                    t2 = swap;
+                    return false;
                 }
                 tMin = Mathf.Max(tMin, t1);
                 tMax = Mathf.Min(tMax, t2);
@@ -265,6 +249,30 @@ namespace UnityEngine
             }
 
             enter = tMin;
+            return true;
+        }
+
+        /// <summary>
+        /// Where the line origin + t·direction crosses the slab -half..half of one box axis: t1 &lt;= t2, or
+        /// -infinity and +infinity when it runs along the slab inside it; false when it runs along it outside.
+        /// </summary>
+        private static bool Slab(float origin, float direction, float half, out float t1, out float t2)
+        {
+            t1 = float.NegativeInfinity;
+            t2 = float.PositiveInfinity;
+            if (Mathf.Abs(direction) < 1e-12f)
+            {
+                return !(origin < -half || origin > half);
+            }
+
+            t1 = (-half - origin) / direction;
+            t2 = (half - origin) / direction;
+            if (t1 > t2)
+            {
+                float swap = t1;
+                t1 = t2;
+                t2 = swap;
+            }
             return true;
         }
 
@@ -547,25 +555,9 @@ namespace UnityEngine
             int enterAxis = -1;
             for (int i = 0; i < 3; i++)
             {
-                float o = Component(local, i);
-                float d = Component(localDirection, i);
-                float half = box.Half(i);
-                if (Mathf.Abs(d) < 1e-12f)
+                if (!Slab(Component(local, i), Component(localDirection, i), box.Half(i), out float t1, out float t2))
                 {
-                    if (o < -half || o > half)
-                    {
-                        return false;
-                    }
-                    continue;
-                }
-
-                float t1 = (-half - o) / d;
-                float t2 = (half - o) / d;
-                if (t1 > t2)
-                {
-                    float swap = t1;
-                    t1 = t2;
-                    t2 = swap;
+                    return false;
                 }
                 if (t1 > tMin)
                 {

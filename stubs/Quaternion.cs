@@ -218,13 +218,6 @@ namespace UnityEngine
             return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
         }
 
-        // Degrees between the two rotations, 0 to 180.
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
-            return IsEqualUsingDot(dot) ? 0f : (float)(Math.Acos(dot) * 2.0 * (180.0 / Math.PI));
-        }
-
         // Spherical interpolation the short way round; t is clamped to 0..1.
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
         {
@@ -254,16 +247,6 @@ namespace UnityEngine
                 wb = Math.Sin(t * theta) / sin;
             }
             return Normalized(wa * a.x + wb * bx, wa * a.y + wb * by, wa * a.z + wb * bz, wa * a.w + wb * bw);
-        }
-
-        // Component blend the short way round, normalized; t is clamped to 0..1.
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            double sign = Dot(a, b) < 0f ? -1.0 : 1.0;
-            double wa = 1.0 - t;
-            double wb = t * sign;
-            return Normalized(wa * a.x + wb * b.x, wa * a.y + wb * b.y, wa * a.z + wb * b.z, wa * a.w + wb * b.w);
         }
 
         private static Quaternion Normalized(double qx, double qy, double qz, double qw)

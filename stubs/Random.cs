@@ -60,27 +60,5 @@ namespace UnityEngine
                 return new Vector2((float)(radius * Math.Cos(angle)), (float)(radius * Math.Sin(angle)));
             }
         }
-
-        // A uniformly random point on the sphere of radius 1.
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                double z = _random.NextDouble() * 2.0 - 1.0;
-                double angle = _random.NextDouble() * 2.0 * Math.PI;
-                double radius = Math.Sqrt(1.0 - z * z);
-                return new Vector3((float)(radius * Math.Cos(angle)), (float)(radius * Math.Sin(angle)), (float)z);
-            }
-        }
-
-        // A uniformly random point in the ball of radius 1.
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                Vector3 direction = onUnitSphere;
-                return direction * (float)Math.Cbrt(_random.NextDouble());
-            }
-        }
     }
 }

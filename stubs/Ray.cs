@@ -16,19 +16,12 @@ namespace UnityEngine
         public Vector3 origin
         {
             get { return _origin; }
-            set { _origin = value; }
         }
 
         // Always unit length (zero when given zero), as the engine keeps it.
         public Vector3 direction
         {
             get { return _direction; }
-            set { _direction = value.normalized; }
-        }
-
-        public Vector3 GetPoint(float distance)
-        {
-            return _origin + _direction * distance;
         }
     }
 }

@@ -27,13 +27,11 @@ namespace UnityEngine
         public Vector3 position
         {
             get { return transform.position; }
-            set { transform.position = value; }
         }
 
         public Quaternion rotation
         {
             get { return transform.rotation; }
-            set { transform.rotation = value; }
         }
 
         /// <summary>As in the engine, a kinematic body keeps no velocity of its own.</summary>

@@ -20,29 +20,6 @@ namespace UnityEngine.UI
         public SliderEvent onValueChanged
         {
             get => m_OnValueChanged;
-            set => m_OnValueChanged = value;
-        }
-
-        // host-facing
-        public float minValue
-        {
-            get => m_MinValue;
-            set
-            {
-                m_MinValue = value;
-                Set(m_Value);
-            }
-        }
-
-        // host-facing
-        public float maxValue
-        {
-            get => m_MaxValue;
-            set
-            {
-                m_MaxValue = value;
-                Set(m_Value);
-            }
         }
 
         public float value

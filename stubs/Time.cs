@@ -8,7 +8,5 @@ namespace UnityEngine
         public static float deltaTime => Engine.DeltaTime;
 
         public static float fixedDeltaTime => 0.02f;
-
-        public static int frameCount => Engine.FrameCount;
     }
 }

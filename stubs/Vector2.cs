@@ -1,4 +1,4 @@
-// Stand-in for the engine's Vector2: a 2-D float vector; converts to and from Vector3 (x, y).
+// Stand-in for the engine's Vector2: a 2-D float vector; converts to Vector3 (x, y, 0).
 using System;
 using System.Globalization;
 
@@ -45,17 +45,7 @@ namespace UnityEngine
             return new Vector2(a.x - b.x, a.y - b.y);
         }
 
-        public static Vector2 operator -(Vector2 a)
-        {
-            return new Vector2(-a.x, -a.y);
-        }
-
         public static Vector2 operator *(Vector2 a, float d)
-        {
-            return new Vector2(a.x * d, a.y * d);
-        }
-
-        public static Vector2 operator *(float d, Vector2 a)
         {
             return new Vector2(a.x * d, a.y * d);
         }
@@ -80,11 +70,6 @@ namespace UnityEngine
         public static implicit operator Vector3(Vector2 v)
         {
             return new Vector3(v.x, v.y, 0f);
-        }
-
-        public static implicit operator Vector2(Vector3 v)
-        {
-            return new Vector2(v.x, v.y);
         }
 
         public bool Equals(Vector2 other)
