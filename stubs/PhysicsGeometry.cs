@@ -473,6 +473,23 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>The i-th of the 15 separating axes of two boxes: 3 faces each, then 9 edge crosses; false when a cross is degenerate.</summary>
+        private static bool BoxAxis(in PhysicsShape a, in PhysicsShape b, int i, out Vector3 axis)
+        {
+            if (i < 6)
+            {
+                axis = i < 3 ? a.Axis(i) : b.Axis(i - 3);
+                return true;
+            }
+            axis = Vector3.Cross(a.Axis((i - 6) / 3), b.Axis((i - 6) % 3));
+            if (axis.sqrMagnitude < 1e-10f)
+            {
+                return false;
+            }
+            axis = axis.normalized;
+            return true;
+        }
+
         private static bool BoxBox(in PhysicsShape a, in PhysicsShape b, out Vector3 direction, out float depth)
         {
             direction = Vector3.zero;
@@ -482,24 +499,10 @@ namespace UnityEngine
 
             for (int i = 0; i < 15; i++)
             {
-                Vector3 axis;
                 bool edge = i >= 6;
-                if (i < 3)
+                if (!BoxAxis(a, b, i, out Vector3 axis))
                 {
-                    axis = a.Axis(i);
-                }
-                else if (i < 6)
-                {
-                    axis = b.Axis(i - 3);
-                }
-                else
-                {
-                    axis = Vector3.Cross(a.Axis((i - 6) / 3), b.Axis((i - 6) % 3));
-                    if (axis.sqrMagnitude < 1e-10f)
-                    {
-                        continue;
-                    }
-                    axis = axis.normalized;
+                    continue;
                 }
 
                 float distance = Vector3.Dot(apart, axis);
@@ -686,23 +689,9 @@ namespace UnityEngine
 
             for (int i = 0; i < 15; i++)
             {
-                Vector3 axis;
-                if (i < 3)
+                if (!BoxAxis(a, b, i, out Vector3 axis))
                 {
-                    axis = a.Axis(i);
-                }
-                else if (i < 6)
-                {
-                    axis = b.Axis(i - 3);
-                }
-                else
-                {
-                    axis = Vector3.Cross(a.Axis((i - 6) / 3), b.Axis((i - 6) % 3));
-                    if (axis.sqrMagnitude < 1e-10f)
-                    {
-                        continue;
-                    }
-                    axis = axis.normalized;
+                    continue;
                 }
 
                 float centerA = Vector3.Dot(a.Center, axis);
