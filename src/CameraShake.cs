@@ -29,7 +29,7 @@ public class CameraShake : MonoBehaviour
     private void Awake()
     {
         // Random noise offsets keep the yaw, pitch and roll curves from starting in step.
-        _time = new Vector3(Random.value, Random.value + Random.value);
+        _time = new Vector3(Random.value, Random.value, Random.value);
         _camera = GetComponent<Camera>();
     }
 
@@ -62,10 +62,11 @@ public class CameraShake : MonoBehaviour
     public void StopShaking(bool instantly)
     {
         _shakes.Clear();
-        // If not instant, LateUpdate eases the position back to zero.
+        // If not instant, LateUpdate eases the position and rotation back to rest.
         if (instantly)
         {
             _camera.transform.localPosition = Vector3.zero;
+            _camera.transform.localRotation = Quaternion.identity;
         }
     }
 
@@ -102,11 +103,11 @@ public class CameraShake : MonoBehaviour
             }
         }
 
-        // Runs when there is no shake or recoil. Only the position is eased home here, and the
-        // rotation is left as it was.
+        // Runs when there is no shake or recoil. The position and rotation are eased home here.
         if (totalMagnitude <= 0f && _targetRecoil <= 0f)
         {
             camTransform.localPosition = Vector3.Lerp(camTransform.localPosition, Vector3.zero, Time.deltaTime * _dampingScale);
+            camTransform.localRotation = Quaternion.Slerp(camTransform.localRotation, Quaternion.identity, Time.deltaTime * _dampingScale);
             return;
         }
         

@@ -127,9 +127,9 @@ public class Enemy : MonoBehaviour, IKillable
                         ChangeState<InvestigateState>().Setup(position);
                         break;
                     case AlertLevel.Alerted:
-                        // Only the exact MeleeWeapon type chooses melee. Subclasses use the gun
-                        // state.
-                        if (_weapon.GetType() == typeof(MeleeWeapon))
+                        // Unarmed enemies and the exact MeleeWeapon type choose melee. Subclasses
+                        // use the gun state.
+                        if (_weapon == null || _weapon.GetType() == typeof(MeleeWeapon))
                             ChangeState<MeleeAttackState>();
                         else
                             ChangeState<GunAttackState>();

@@ -89,8 +89,6 @@ public class Health : MonoBehaviour
                 damageable.OnDamageTaken(amount);
             }
 
-            _damageSound.Play(transform.position);
-
             // Death is checked after the subtraction, so overkill still triggers death exactly
             // once.
             if (IsDead)

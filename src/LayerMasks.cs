@@ -15,7 +15,7 @@ public static class LayerMasks
     
     public static readonly LayerMask Default = 1;
     public static readonly LayerMask TransparentFX = 2;
-    public static readonly LayerMask IgnoreRaycast = int.MinValue;
+    public static readonly LayerMask IgnoreRaycast = 4;
     public static readonly LayerMask Water = 16;
     public static readonly LayerMask UI = 32;
     public static readonly LayerMask World = 256;

@@ -32,7 +32,7 @@ public class MeleeAttackState : EnemyState
 
             // _swingCooldown starts at 0, so the first swing happens on the first lined-up frame.
             _swingCooldown -= Time.deltaTime;
-            if (_enemy.Weapon.IsAimingAt(eye))
+            if (_enemy.Weapon != null && _enemy.Weapon.IsAimingAt(eye))
             {
                 if (_swingCooldown < 0f)
                 {

@@ -124,8 +124,12 @@ public class Music : SingletonBehaviour<Music>
     public void OnRoomOpened(Room room)
     {
         _nonClearedRooms.Add(room);
-        _music.VolumeMultiplier = 1f;
-        _idleMusic.VolumeMultiplier = 0f;
+        // With NoMusic on there may be no tracks to cut over.
+        if (_music != null)
+        {
+            _music.VolumeMultiplier = 1f;
+            _idleMusic.VolumeMultiplier = 0f;
+        }
 
         _targetVolumeBlend = 1f;
 

@@ -48,7 +48,7 @@ public class PlayerSounds : MonoBehaviour
         // Landing
         if (!_wasGrounded
             && _playerMovement.IsGrounded
-            && _lastVerticalVelocity < -_landingVelocityThreshold * _landingVelocityThreshold)
+            && _lastVerticalVelocity < -_landingVelocityThreshold)
         {
             _landingSound.Play();
         }

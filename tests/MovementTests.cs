@@ -44,6 +44,19 @@ public class MovementTests
     }
 
     [Fact]
+    public void SteppingOffTheFirstStairLandsWithASound()
+    {
+        Play.Level();
+        Play.Player.Movement.Teleport(new Vector3(5f, 0.25f, 22.15f), Quaternion.identity);
+        Play.Type("wait 0.5", "hold D 0.35");
+        Assert.DoesNotContain("sound: Landing", Play.State);
+
+        Play.Type("wait 0.1");
+        Assert.Contains("sound: Landing", Play.State);
+        Assert.DoesNotContain("exception", Play.Output.ToString());
+    }
+
+    [Fact]
     public void FallingBelowMinusTwentyKillsThePlayer()
     {
         Play.Level();

@@ -84,6 +84,20 @@ public class ShootingTests
     }
 
     [Fact]
+    public void TheBarrelWoundsAnEnemyAtTheEdgeOfItsBlastOnceThoughItReachesBodyAndHead()
+    {
+        Play.Level();
+        Enemy brute = Play.Find<Enemy>("Brute");
+        brute.transform.position = new Vector3(6f, 0f, 18.5f);
+        Play.Type("wait 0.1");
+        Play.Find<Health>("Barrel").TakeDamage(1);
+        Play.Type("wait 0.1");
+
+        Assert.Equal(1f, brute.Health.CurrentHealth);
+        Assert.DoesNotContain("exception", Play.Output.ToString());
+    }
+
+    [Fact]
     public void ShotsAlertOnlyTheEnemiesOfTheShootersRoomNetwork()
     {
         Play.Level();
