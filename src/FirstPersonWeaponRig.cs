@@ -25,11 +25,11 @@ public class FirstPersonWeaponRig : MonoBehaviour
         {
             // The flash is parented to the muzzle with a random roll from 0 to 359 degrees (the
             // int range excludes 360).
-            var gameObject = Instantiate(_muzzleFlashPrefab, _muzzlePosition.position, _muzzlePosition.rotation * Quaternion.Euler(0f, 0f, Random.Range(0, 360)), _muzzlePosition);
+            var muzzleFlash = Instantiate(_muzzleFlashPrefab, _muzzlePosition.position, _muzzlePosition.rotation * Quaternion.Euler(0f, 0f, Random.Range(0, 360)), _muzzlePosition);
             // Cancels the muzzle's world scale, so a muzzle scale of 0.5 gives a local scale of 2
             // and the flash keeps size _muzzleFlashScale.
-            gameObject.transform.localScale = new Vector3(1f / _muzzlePosition.lossyScale.x, 1f / _muzzlePosition.lossyScale.y, 1f / _muzzlePosition.lossyScale.z) * _muzzleFlashScale;
-            gameObject.SetLayerRecursively(13);
+            muzzleFlash.transform.localScale = new Vector3(1f / _muzzlePosition.lossyScale.x, 1f / _muzzlePosition.lossyScale.y, 1f / _muzzlePosition.lossyScale.z) * _muzzleFlashScale;
+            muzzleFlash.SetLayerRecursively(13);
         }
 
         PlayerManager.LocalPlayer.Camera.CameraShake.AddShake(_shakeAmount, _shakeDuration);

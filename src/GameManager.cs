@@ -95,16 +95,16 @@ public class GameManager : SingletonBehaviour<GameManager>
         TimeSpan t = TimeSpan.FromSeconds(_levelTime);
 
         // Milliseconds divided by 10 and floored give hundredths, so 437 gives 43.
-        int milliSeconds = Mathf.FloorToInt(t.Milliseconds / 10f);
-        return t.Minutes.ToString("D2") + ":" + t.Seconds.ToString("D2") + "." + milliSeconds.ToString("D2");
+        int hundredths = Mathf.FloorToInt(t.Milliseconds / 10f);
+        return t.Minutes.ToString("D2") + ":" + t.Seconds.ToString("D2") + "." + hundredths.ToString("D2");
     }
 
     public static string GetTotalTimeText()
     {
         TimeSpan t = TimeSpan.FromSeconds(_totalTime);
 
-        int milliSeconds = Mathf.FloorToInt(t.Milliseconds / 10f);
-        return t.Minutes.ToString("D2") + ":" + t.Seconds.ToString("D2") + "." + milliSeconds.ToString("D2");
+        int hundredths = Mathf.FloorToInt(t.Milliseconds / 10f);
+        return t.Minutes.ToString("D2") + ":" + t.Seconds.ToString("D2") + "." + hundredths.ToString("D2");
     }
 
     public void OnEnemyKilled()

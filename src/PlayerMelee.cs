@@ -82,8 +82,8 @@ public class PlayerMelee : MonoBehaviour
     {
         // Capsule from the camera along its facing, range long and 0.5 wide; only its inner start,
         // radius, direction and length feed the sphere cast.
-        Capsule3 sphere = new Capsule3(_player.Camera.transform.position, _player.Camera.transform.rotation, _attackRange, 0.5f);
-        RaycastHit[] hits = Physics.SphereCastAll(sphere.InnerStartPoint, sphere.Radius, sphere.Direction, sphere.Length, GameManager.ThingsPlayerCanKick);
+        Capsule3 capsule = new Capsule3(_player.Camera.transform.position, _player.Camera.transform.rotation, _attackRange, 0.5f);
+        RaycastHit[] hits = Physics.SphereCastAll(capsule.InnerStartPoint, capsule.Radius, capsule.Direction, capsule.Length, GameManager.ThingsPlayerCanKick);
 
         for (int i = 0; i < hits.Length; i++)
         {

@@ -132,12 +132,12 @@ public class PlayerMovement : MonoBehaviour
     {
         // Speed multiplier applied to both acceleration and top speed, so 1.2 turns a 7 m/s cap
         // into 8.4 m/s.
-        float achillesHeel = 1f;
+        float speedMultiplier = 1f;
 
         // Speed bonus when unarmed or holding a melee weapon
         if (!_player.HasWeapon || _player.Weapon is MeleeWeapon)
         {
-            achillesHeel = 1.2f;
+            speedMultiplier = 1.2f;
         }
 
         // Transform the movement input from local to world
@@ -168,8 +168,8 @@ public class PlayerMovement : MonoBehaviour
             velocity = ApplyAcceleration(
                 direction,
                 velocity,
-                _groundAcceleration * achillesHeel,
-                _maxVelocityGround * achillesHeel);
+                _groundAcceleration * speedMultiplier,
+                _maxVelocityGround * speedMultiplier);
 
             // Increase vertical velocity depending on how steep the ground is and how fast the player moves
             Vector3 intendedGroundProjection = (direction - Vector3.Project(direction, _lastGroundNormal)).normalized;
@@ -186,8 +186,8 @@ public class PlayerMovement : MonoBehaviour
             velocity = ApplyAcceleration(
                 direction,
                 velocity,
-                _airAcceleration * achillesHeel,
-                _maxVelocityAir * achillesHeel);
+                _airAcceleration * speedMultiplier,
+                _maxVelocityAir * speedMultiplier);
         }
 
         // Set velocity
