@@ -110,7 +110,7 @@ public class Door : MonoBehaviour
         if (_hasExploded) return;
         _hasExploded = true;
 
-        TutorialManager.DimissPrompt(TutorialPrompt.Kicking);
+        TutorialManager.DismissPrompt(TutorialPrompt.Kicking);
 
         if (_firstRoom != null && _secondRoom != null)
         {

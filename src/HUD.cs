@@ -26,19 +26,19 @@ public class HUD : SingletonBehaviour<HUD> {
         // the half-second fade.
         yield return null;
         var timer = 0.5f;
-        _fadeeRoutineLevel = 1f;
+        _fadeRoutineLevel = 1f;
 
         while (timer > 0f) {
             timer -= Time.deltaTime;
             // Falls from 1 to 0 over 0.5 s; at 0.25 s left the level is 0.5.
-            _fadeeRoutineLevel = (timer / 0.5f);
+            _fadeRoutineLevel = (timer / 0.5f);
             yield return null;
         }
 
-        _fadeeRoutineLevel = 0f;
+        _fadeRoutineLevel = 0f;
     }
 
-    private float _fadeeRoutineLevel = 1f;
+    private float _fadeRoutineLevel = 1f;
 
     public void Show() => gameObject.SetActive(true);
     public void Hide() => gameObject.SetActive(false);
@@ -54,7 +54,7 @@ public class HUD : SingletonBehaviour<HUD> {
 
         // Taking the maximum stops the opening fade from being cut short by a lower requested
         // level.
-        _fadeOverlay.color = _fadeOverlay.color.WithAlpha(Mathf.Max(_fadeLevel, _fadeeRoutineLevel));
+        _fadeOverlay.color = _fadeOverlay.color.WithAlpha(Mathf.Max(_fadeLevel, _fadeRoutineLevel));
     }
 
     public void SetFadeLevel(float value) => _fadeLevel = value;

@@ -51,7 +51,7 @@ public static class MathUtils
     /// Whether the two segments cross. With includeEnds false, segments that only touch at an end
     /// do not count. Parallel segments never count.
     /// </summary>
-    public static bool LineSegementsIntersect(Line2 a, Line2 b, bool includeEnds)
+    public static bool LineSegmentsIntersect(Line2 a, Line2 b, bool includeEnds)
     {
         Vector2 r = a.End - a.Start;
         Vector2 s = b.End - b.Start;

@@ -11,18 +11,18 @@ public class PickupSpawner : MonoBehaviour
     [SerializeField]
     private float _respawnTime;
 
-    private GameObject _spwanedObject;
+    private GameObject _spawnedObject;
     private float _respawnTimer;
 
     private void Update()
     {
         // The first pickup spawns at once; after one is taken the next waits the respawn time.
-        if (_spwanedObject == null)
+        if (_spawnedObject == null)
         {
             _respawnTimer -= Time.deltaTime;
             if (_respawnTimer <= 0f)
             {
-                _spwanedObject = Instantiate(_prefab, transform.position, transform.rotation);
+                _spawnedObject = Instantiate(_prefab, transform.position, transform.rotation);
                 _respawnTimer = _respawnTime;
             }
         }

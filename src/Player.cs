@@ -99,7 +99,7 @@ public class Player : MonoBehaviour
 
     public void ThrowWeapon()
     {
-        TutorialManager.DimissPrompt(TutorialPrompt.Throwing);
+        TutorialManager.DismissPrompt(TutorialPrompt.Throwing);
         _firstPersonRig.ThrowWeapon(_weapon);
         // Clearing the reference makes HasWeapon false, which gates shooting, throwing and kicking
         // weapons away from enemies.

@@ -55,7 +55,7 @@ public class ProjectileWeapon : Weapon {
                         var position = Player.Camera.transform.position + Player.Camera.transform.forward * 0.5f;
                         var direction = RandomUtils.OnUnitSphereCap(Player.Camera.transform.forward, _accuracyConeAngle);
                         Fire(position, direction);
-                        TutorialManager.DimissPrompt(TutorialPrompt.Shooting);
+                        TutorialManager.DismissPrompt(TutorialPrompt.Shooting);
                     } else if (_enemy != null) {
                         _fireSound.Play(transform.position);
                         var position = _muzzlePosition.position;

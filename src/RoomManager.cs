@@ -102,7 +102,7 @@ public class RoomManager : SingletonBehaviour<RoomManager>
                 var a = _doors[d].transform.position + _doors[d].transform.right;
                 var b = _doors[d].transform.position - _doors[d].transform.right;
 
-                if(MathUtils.LineSegementsIntersect(pathLine, new Line2(a.ToVector2XZ(), b.ToVector2XZ()), false))
+                if(MathUtils.LineSegmentsIntersect(pathLine, new Line2(a.ToVector2XZ(), b.ToVector2XZ()), false))
                 {
                     return true;
                 }

@@ -31,9 +31,9 @@ public class TutorialManager : SingletonBehaviour<TutorialManager>
         }
     }
 
-    public static void DimissPrompt(TutorialPrompt prompt)
+    public static void DismissPrompt(TutorialPrompt prompt)
     {
-        // Only dimiss the prompt if its the currently shown prompt
+        // Only dismiss the prompt if its the currently shown prompt
         if (TutorialText.Instance.CurrentPrompt == prompt)
         {
             TutorialText.Instance.ClearPrompt();
