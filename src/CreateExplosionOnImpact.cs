@@ -15,7 +15,6 @@ public class CreateExplosionOnImpact : MonoBehaviour, IProjectileImpactListener 
     /// Explodes at the impact point whatever was hit, including a null object.
     /// </summary>
     public void OnProjectileImpact(Projectile projectile, GameObject impactObject, Vector3 impactPosition, Vector3 impactNormal, Vector3 impactDirection) {
-        var position = impactPosition;
-        Explosion.Create(position, _radius, _damage, _knockback);
+        Explosion.Create(impactPosition, _radius, _damage, _knockback);
     }
 }

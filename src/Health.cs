@@ -26,7 +26,7 @@ public class Health : MonoBehaviour
     public bool IsDead => _currentHealth <= 0;
     public bool IsAlive => _currentHealth > 0;
     public float CurrentHealth => _currentHealth;
-    public float Proportion => (float)_currentHealth / (float)_maxHealth;
+    public float Proportion => (float)_currentHealth / _maxHealth;
     public float LastDamageTime => _lastDamagedTime;
 
     void Awake()

@@ -34,11 +34,10 @@ public class TitleScreen : MonoBehaviour
         // Check for Return, Space or a left mouse click
         if (Keyboard.GetKeyDown(KeyCode.Return) || Keyboard.GetKeyDown(KeyCode.Space) || Mouse.GetButtonDown(Mouse.Button.Left))
         {
-            // Load the first level in the game
-            SoundInstance s = _gameStartSound.Play();
             // The start sound is made persistent so it keeps playing through the level load; the
             // null check covers a sound that did not play.
-            s?.SetPersistant(true);
+            _gameStartSound.Play()?.SetPersistant(true);
+            // Load the first level in the game
             GameManager.LoadFirstLevel();
         }
 
