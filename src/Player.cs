@@ -32,7 +32,7 @@ public class Player : MonoBehaviour
     /// Approximate hitbox as a 2-unit tall, 0.5-radius cylinder whose centre is lifted 1 unit, so
     /// it spans from the feet up.
     /// </summary>
-    public Cylinder3 HitboxShape => new Cylinder3(_rigidbody.position + new Vector3(0f, 1f, 0f), _rigidbody.rotation, 2f, 0.5f);
+    public Cylinder3 HitboxShape => new Cylinder3(_rigidbody.position + new Vector3(0f, 1f, 0f), _rigidbody.rotation, PlayerMovement.PLAYER_HEIGHT, PlayerMovement.PLAYER_RADIUS);
 
     void Awake()
     {
