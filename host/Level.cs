@@ -1,4 +1,4 @@
-// The level scenes, as the engine's scene files would lay them out (design §5): Level1 and Level2 share
+// The level scenes, as the engine's scene files would lay them out: Level1 and Level2 share
 // one layout of three rooms, a door, two enemies and the stairs out; Victory is one room with the phone.
 using UnityEngine;
 using UnityEngine.AI;
